@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CardsNumber : MonoBehaviour {
+
+    public int number = 0;
+}
