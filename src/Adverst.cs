@@ -198,6 +198,8 @@ public class Adverst : MonoBehaviour
             offerDouble = 0;
             offerDoub = false;
         }
+        // The reward is handled in the frame it arrives, so a later video does not find it.
+        showGoogleCongr = false;
 
         if ((showNatAd == true) && (intNatAd.IsLoaded()))
         {
@@ -360,7 +362,6 @@ public class Adverst : MonoBehaviour
         if (int.Parse(response.DeltaOfCoins.ToString()) > 0 && itIsOffer)
         {
             AppMetrica.Instance.ReportEvent("fyber_offers_completed");
-            gn.save.clicksNeed -= int.Parse(response.DeltaOfCoins.ToString());
 
             //final dialog
 
@@ -728,7 +729,7 @@ public class Adverst : MonoBehaviour
 
         if (arg.IsCompletedView || arg.WasCallToActionClicked)
         {
-            if(!offerWithoutDouble&&offerDoub)
+            if(offerDoub)
             {
                 gn.save.clicksNeed -= offerDouble;
                 offerDouble = 0;
@@ -782,11 +783,7 @@ public class Adverst : MonoBehaviour
 
     public void ColonyOnRewardedGrant(string zoneId, bool success, string name, int amount)
     {
-        AppMetrica.Instance.ReportEvent("video_offers_completed");
-        if (success)
-        {            
-            ui.ShowOfferCongr("500");
-        }
+        // ColonyEndVideo credits the video when it closes.
     }
 
     public void ColonyOpen(AdColony.InterstitialAd ad)

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Newtonsoft1.Json;
+using Newtonsoft.Json;
 
 /// <summary>
 /// Lists offers for the SDK type set by the bundle; OnStartScreen clears the list and refetches

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using Newtonsoft1.Json;
+using Newtonsoft.Json;
 
 /// <summary>
 /// Entry point; holds the singleton used by the screens for loader, toast and REST access.

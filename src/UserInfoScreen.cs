@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Newtonsoft1.Json;
+using Newtonsoft.Json;
 using System.Linq;
 using System;
 	
