@@ -59,7 +59,7 @@ public class OTOfferWallSettings
 public static class UrlBuilder
 {
 	/// <summary>The offer server's base address; no request leaves this machine (see RestClient).</summary>
-	public static string URL = "https://offerwall.invalid/api/";
+	public const string URL = "https://offerwall.invalid/api/";
 }
 
 public class DelegateController

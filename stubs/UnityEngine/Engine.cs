@@ -46,10 +46,10 @@ namespace UnityEngine
 			frame++;
 			Time.deltaTime = seconds * Time.timeScale;
 			scaledTime += Time.deltaTime;
-			foreach (MonoBehaviour b in Behaviours())
-				if (!b.started) { b.started = true; Send(b, "Start"); }
 			Action[] due = later.ToArray();
 			later.Clear();
+			foreach (MonoBehaviour b in Behaviours())
+				if (!b.started) { b.started = true; Send(b, "Start"); }
 			foreach (Action a in due) Run(a);
 			foreach (MonoBehaviour b in Behaviours()) Send(b, "Update");
 			Resume(false);
