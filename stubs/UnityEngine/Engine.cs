@@ -22,7 +22,7 @@ namespace UnityEngine
 		/// <summary>The host builds the named scene's objects; Awake and OnEnable follow once it returns.</summary>
 		public static Action<string> sceneBuilder;
 
-		/// <summary>Runs the action at the start of the next frame, as a plug-in's callback arrives.</summary>
+		/// <summary>Runs the action on the next frame, after its Starts, as a plug-in's callback arrives.</summary>
 		public static void Later(Action action)
 		{
 			later.Add(action);
