@@ -49,9 +49,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : class
 		{
-			foreach (Component c in components)
-				if (c is T) return c as T;
-			return null;
+			return GetComponent(typeof(T)) as T;
 		}
 
 		public Component GetComponent(Type type)
