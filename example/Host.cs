@@ -125,7 +125,8 @@ public static class Host
 		screen.Append("opened: " + string.Join(", ", Engine.openedUrls) + "\n");
 		screen.Append("notifications: " + string.Join("; ", AndroidNotifications.scheduled.Select(n => n.title + " | " + n.body + " | in " + n.delay.ToString(@"hh\:mm\:ss")))
 			+ (NotificationManager.scheduled.Count > 0 ? "; " : "") + string.Join("; ", NotificationManager.scheduled) + "\n");
-		screen.Append("banner: " + (BannerView.shown != null ? "AdMob" : StartAppWrapper.bannerShown ? "StartApp" : "none") + "\n");
+		screen.Append("banner: " + (BannerView.shown != null ? "AdMob" : StartAppWrapper.bannerShown ? "StartApp" : "none")
+			+ ", interstitials shown: " + InterstitialAd.shows + "\n");
 		return screen.ToString();
 	}
 
@@ -135,9 +136,12 @@ public static class Host
 		Text text = t.GetComponent<Text>();
 		Image image = t.GetComponent<Image>();
 		SpriteRenderer sprite = t.GetComponent<SpriteRenderer>();
+		LoopVerticalScrollRect list = t.GetComponent<LoopVerticalScrollRect>();
+		Sprite shown = sprite != null ? sprite.sprite : image != null ? image.sprite : null;
 		Color? color = text != null ? text.color : image != null ? image.color : sprite != null ? sprite.color : (Color?)null;
 		screen.Append(indent + t.gameObject.name + (text != null && text.text != "" ? " \"" + text.text + "\"" : "")
-			+ (sprite != null && sprite.sprite != null ? " [" + sprite.sprite.name + "]" : "")
+			+ (list != null ? " (" + list.totalCount + " rows)" : "")
+			+ (shown != null ? " [" + shown.name + "]" : "")
 			+ (color.HasValue && !color.Value.Equals(Color.white) ? " (dimmed)" : "") + "\n");
 		for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), indent + "  ", screen);
 	}
