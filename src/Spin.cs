@@ -71,7 +71,7 @@ public class Spin : MonoBehaviour {
 			
 			spanGl = System.DateTime.Now - GetComponent<Main>().save.lastTimeInSpin.Peek ();
 			// If 0:10:05 has passed, this shows 02:49:55.
-			textTime.GetComponent<Text> ().text = (2 - spanGl.Hours).ToString ("00") + ":" + (59 - spanGl.Minutes).ToString ("00") + ":" + (60 - spanGl.Seconds).ToString ("00");
+			textTime.GetComponent<Text> ().text = (System.TimeSpan.FromHours (3) - System.TimeSpan.FromSeconds ((int)spanGl.TotalSeconds)).ToString (@"hh\:mm\:ss");
 			// Only the head entry is checked, so at most one heart comes back per frame.
 			if (spanGl.TotalHours >= 3) {
 				GetComponent<Main> ().save.hearts++;
@@ -161,7 +161,7 @@ public class Spin : MonoBehaviour {
 				}
 				else{
 					GetComponent<ShowToast> ().showToastOnUiThread ("New spins will be available in "
-						+ (2 - spanGl.Hours).ToString ("00") + ":" + (59 - spanGl.Minutes).ToString ("00") + ":" + (60 - spanGl.Seconds).ToString ("00"));
+						+ (System.TimeSpan.FromHours (3) - System.TimeSpan.FromSeconds ((int)spanGl.TotalSeconds)).ToString (@"hh\:mm\:ss"));
 				}
 			} else {
 				GetComponent<ShowToast> ().showToastOnUiThread ("Please wait for server connection");

@@ -35,9 +35,8 @@ public class Ui_manager : MonoBehaviour {
 	private float boostTimer;
 	void Start () {
 
-		// A saved card index of 0 is skipped here. ShowRedeem treats any index of 0 or more as a
-		// chosen card.
-		if(GetComponent<Main>().save.checkCard > 0)
+		// Any saved index of 0 or more is a chosen card, as in ShowRedeem.
+		if(GetComponent<Main>().save.checkCard >= 0)
 			selectedCard = cards[GetComponent<Main>().save.checkCard];
 
 		Debug.Log("CLICKS " + GetComponent<Main>().save.clicksNeed);
@@ -352,7 +351,8 @@ public class Ui_manager : MonoBehaviour {
 		   if (indx > 0)
 			   {
 		   GetComponent<Main>().save.saveEmail = InputText.GetComponent<Text>().text;
-		   GetComponent<Main>().save.checkCard = selectedCardNow;
+		   if (selectedCardNow >= 0)
+			   GetComponent<Main>().save.checkCard = selectedCardNow;
 		   GetComponent<Main>().SaveData();
 
 		   GetComponent<ShowToast>().showToastOnUiThread("Your email was successfully saved");
@@ -365,9 +365,9 @@ public class Ui_manager : MonoBehaviour {
 
 	   public void HideRedeem()
 	   {
-		   // Only a balance strictly below zero goes to WinRedeem. At exactly zero the screen just
-		   // closes.
-		   if(GetComponent<Main>().save.clicksNeed < 0)
+		   // A balance of zero or below goes to WinRedeem, as Update reopens the screen at that
+		   // balance. Above zero the screen just closes.
+		   if(GetComponent<Main>().save.clicksNeed <= 0)
 		   {
 			   WinRedeem();
 		   }
@@ -399,6 +399,12 @@ public class Ui_manager : MonoBehaviour {
 
 		   if (indx > 0)
 		   {
+			   if (GetComponent<Main>().save.checkCard < 0)
+			   {
+				   GetComponent<ShowToast>().showToastOnUiThread("Choose card");
+				   return;
+			   }
+
 			   // The balance is reset to 1,000,000 and saved before the analytics event is sent,
 			   // so the reward cannot be claimed twice from the same balance.
 			   GetComponent<Main>().save.saveEmail = InputText.GetComponent<Text>().text;
@@ -466,6 +472,7 @@ public class Ui_manager : MonoBehaviour {
 			   yield return null;
 		   }
 
+		   WInNow = false;
 		   ShowRedeem();
 	   }
 

@@ -145,13 +145,16 @@ public class GameTests
 		Do("type InputField me@mail.com", "Ui_manager.SaveCards");
 		Assert.Equal("Your email was successfully saved", Toast());
 		Assert.Equal(1, Save.checkCard);
-		Do("Ui_manager.WinRedeem");
+		Do("Ui_manager.HideRedeem");
 		Assert.Equal(1000000, Save.clicksNeed);
 		Assert.Contains("get_visa", AppMetrica.Instance.events);
 		Assert.True(Shown("RewardMessage"));
 		Assert.False(Shown("RedeemUI"));
+		Start(keepFolders: true);
 		Do("Ui_manager.ShowRedeem");
 		Assert.Equal("me@mail.com", Text("EmailText"));
+		Do("Ui_manager.SaveCards");
+		Assert.Equal(1, Save.checkCard);
 		Do("Ui_manager.HideRedeem");
 		Assert.False(Shown("RedeemUI"));
 	}
@@ -171,8 +174,11 @@ public class GameTests
 		Do("wait 1.1");
 		Assert.True(Shown("RedeemUI"));
 		Do("type InputField me@mail.com", "Ui_manager.HideRedeem");
-		Assert.Equal(1000000, Save.clicksNeed);
 		Assert.Equal("Choose card", Toast());
+		Assert.Equal(-1, Save.clicksNeed);
+		Assert.True(Shown("RedeemUI"));
+		Do("Ui_manager.SelectCards Visa", "Ui_manager.HideRedeem");
+		Assert.Equal(1000000, Save.clicksNeed);
 	}
 
 	[Fact]
@@ -244,7 +250,7 @@ public class GameTests
 	{
 		DataToSave save = Played();
 		save.hearts = -1;
-		save.lastTimeInSpin = new Queue<DateTime>(new[] { DateTime.Now.AddHours(-4), DateTime.Now.AddHours(-1), DateTime.Now });
+		save.lastTimeInSpin = new Queue<DateTime>(new[] { DateTime.Now.AddHours(-4), DateTime.Now.AddHours(-1).AddSeconds(-30), DateTime.Now });
 		Start(save);
 		Assert.Equal(0, Save.hearts);
 		Assert.Equal("sprites/ui/events/like_active", Obj("Heart0").GetComponent<Image>().sprite.name);
