@@ -239,6 +239,7 @@ public class Adverst : MonoBehaviour
         FyberCallback.RequestFail -= OnRequestFail;
         FyberCallback.AdFinished -= OnAdFinished;
         FyberCallback.VirtualCurrencySuccess -= OnCurrencyResponse;
+        FyberCallback.AdStarted -= OnFyberEventStart;
 
         IronSourceEvents.onOfferwallClosedEvent -= SonicOfferwallClosed;
         IronSourceEvents.onOfferwallOpenedEvent -= SonicOfferwallOpenedEvent;
@@ -594,10 +595,8 @@ public class Adverst : MonoBehaviour
         sound.playClick();
         if (!spinScr.needShowVideo)
         {
-            ShowVideoOffer(true);
+            itIsOffer = ShowVideoOffer(true);
         }
-            
-        itIsOffer = true;
     }
     public bool ShowVideoOffer( bool isDouble)
         
@@ -813,7 +812,7 @@ public class Adverst : MonoBehaviour
             }
             else
             {
-                toast.showToastOnUiThread("Crazy offer will be available in " + (4 - span.Minutes).ToString() + ":" + string.Format("{0:00}", (60 - span.Seconds)));
+                toast.showToastOnUiThread("Crazy offer will be available in " + (TimeSpan.FromMinutes(5) - TimeSpan.FromSeconds((int)span.TotalSeconds)).ToString(@"m\:ss"));
                 return false;
             }
         }

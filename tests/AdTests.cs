@@ -22,11 +22,11 @@ public class AdTests
 		}
 		Assert.Equal(4, AppMetrica.Instance.events.FindAll(e => e == "video_offers_completed").Count);
 		Do("Adverst.ShowVOffer");
-		Assert.StartsWith("Crazy offer will be available in 4:", Toast());
+		Assert.Matches("^Crazy offer will be available in (5:00|4:5[0-9])$", Toast());
 	}
 
 	[Fact]
-	public void AUsedRewardDoesNotPayTheNextVideo()
+	public void AUsedRewardOrARefusedOfferDoesNotPayTheNextVideo()
 	{
 		Start(Played(10000));
 		Do("Ui_manager.BoostStart", "wait 0.2");
@@ -34,6 +34,9 @@ public class AdTests
 		Do("Adverst.ShowVOffer", "wait 0.2");
 		Assert.StartsWith("Crazy offer", Toast());
 		Assert.Equal(10000, Save.clicksNeed);
+		Do("Adverst.ShowAdMob", "wait 0.2");
+		Assert.Equal(10000, Save.clicksNeed);
+		Assert.False(Shown("OfferCongr"));
 	}
 
 	[Fact]
