@@ -121,6 +121,9 @@ public class MissingCoinzScreen : BaseScreen
 			yield return new WaitForEndOfFrame ();
 		}
 
+		// Reset at once so only one waiting coroutine loads this path, and the next pick waits for
+		// a new one.
+		pathFound = false;
 		StartCoroutine (LoadImage (sFilePath));
 	}
 
@@ -130,6 +133,9 @@ public class MissingCoinzScreen : BaseScreen
 		Debug.Log ("fullImage: " + fullFileName);
 		WWW www = new WWW (fullFileName);
 		yield return www;
+		if (!string.IsNullOrEmpty (www.error)) {
+			yield break;
+		}
 		imgTexture = new Texture2D (1,1); 
 		www.LoadImageIntoTexture (imgTexture);
 		// textures.Count is the next free slot, so the preview is filled before Add; e.g. with 1
@@ -138,8 +144,6 @@ public class MissingCoinzScreen : BaseScreen
 		galleryRawImages [textures.Count].gameObject.SetActive (true);
 		textures.Add (imgTexture);
 		submitImage.color = activeSubmit;
-		// Reset so the next pick waits for a new path instead of reloading this one.
-		pathFound = false;
 
 	}
 

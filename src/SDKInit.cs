@@ -90,8 +90,9 @@ public class SDKInit : MonoBehaviour {
 
 	public void ShowToast(string message)
 	{
-		// Each call starts a new coroutine; an older one can hide a newer toast before its two
-		// seconds pass.
+		// The older toast's coroutine is stopped so it cannot hide this one before its two seconds
+		// pass.
+		StopAllCoroutines ();
 		StartCoroutine (ShowTostCoroutine (message));
 	}
 

@@ -76,10 +76,11 @@ public class UserInfoScreen : BaseScreen
 		}
 		userInfoVerticalScroll.SetTotalCount(userInfo.response.results.Count);
 		userInfoVerticalScroll.gameObject.SetActive (true);
-		// Runs for both branches, so a null or empty currency_name throws here even after the
-		// empty check above.
-		columnCoinz.text = FirstCharToUpper(userInfo.response.currency_name);
-		titleCoinz.text = "YOUR " + userInfo.response.currency_name.ToUpper();
+		// Runs for both branches; a null or empty currency_name leaves the titles unset.
+		if (userInfo.response.currency_name != null && !userInfo.response.currency_name.Equals (string.Empty)) {
+			columnCoinz.text = FirstCharToUpper(userInfo.response.currency_name);
+			titleCoinz.text = "YOUR " + userInfo.response.currency_name.ToUpper();
+		}
 		SDKInit.Instance.HideLoader ();
 	}
 

@@ -38,8 +38,6 @@ public class VideoScreen : BaseScreen
 		mediaPlayer.OnVideoFirstFrameReady += OnFirstFrameReady;
 		mediaPlayer.OnVideoError += OnVideoError;
 		Debug.Log ("video_url: " + offer.video_url);
-		// The finish-video event is sent at start and again from OnPlayEnd.
-		SendEventLog ();
 
 		ShowCloseBtnForRVIOS ();
 	}
@@ -50,10 +48,10 @@ public class VideoScreen : BaseScreen
 	
 	public override void OnHideScreen ()
 	{
-		// OnVideoError is subscribed in OnStartScreen but not removed here.
 		mediaPlayer.OnEnd -= OnPlayEnd;
 		mediaPlayer.OnReady -= OnReady;
 		mediaPlayer.OnVideoFirstFrameReady -= OnFirstFrameReady;
+		mediaPlayer.OnVideoError -= OnVideoError;
 	}
 
 	/// <summary>
@@ -168,9 +166,8 @@ public class VideoScreen : BaseScreen
 	public void OnBannerClick()
 	{
 		string url = NormalizeURL(offer.offer_url, OTOfferWallSettings.Instance.GetUserId());
-		// Query parameters are appended with "?", which assumes offer_url has no query string of
-		// its own.
-		url = url + "?gaid=" + SystemInfo.deviceUniqueIdentifier;
+		// Query parameters join offer_url's own query string with "&", or start one with "?".
+		url = url + (url.Contains ("?") ? "&" : "?") + "gaid=" + SystemInfo.deviceUniqueIdentifier;
 		url = url + "&playVideo=0";
 		hiderImage.SetActive (true);
 		Application.OpenURL (url);

@@ -87,15 +87,20 @@ public class OfferWallTests
 		File.Delete(Path.Combine(DataDir, "UserInfo.json"));
 		Do("online", "UserInfoScreen.OnTapToRepaet", "wait 0.1");
 		Assert.Equal(Constants.NO_ITEMS_AVAILABLE, Text("HistoryEmptyText"));
+		Do("SDKInit.ShowLoader");
+		UserInfoScreen.Instance.OnGetUserInfoAction("{\"response\": {\"currency_name\": null, \"results\": []}}");
+		Assert.False(Shown("Loading"));
 	}
 
 	[Fact]
 	public void MissingCreditReportTakesUpToThreeScreenshotsAndSendsThem()
 	{
 		Start(Played());
+		Do("SDKInit.ShowOfferWall", "wait 0.1", "EarnCoinzScreen.OnMyCoinzClick", "wait 0.1", "report 1");
+		// An empty gallery answers nothing, as a cancelled picker.
+		Do("MissingCoinzScreen.PickGallery", "wait 0.1");
 		File.WriteAllBytes(Path.Combine(GalleryDir, "a.png"), new byte[10]);
 		File.WriteAllBytes(Path.Combine(GalleryDir, "b.png"), new byte[20]);
-		Do("SDKInit.ShowOfferWall", "wait 0.1", "EarnCoinzScreen.OnMyCoinzClick", "wait 0.1", "report 1");
 		Assert.Equal("COINS", Text("MissingTitle"));
 		Assert.Equal("Offer: <color=#0089EAFF>Reach level 5 in Farm Days</color>", Text("MissingOffer"));
 		Do("MissingCoinzScreen.StartMissngRequest");
@@ -133,7 +138,7 @@ public class OfferWallTests
 		Assert.False(Shown("BannerPanel"));
 		Do("wait 1.1");
 		Assert.True(Shown("BannerPanel") && !Shown("MediaPlayer"));
-		Assert.Equal(new[] { "event 301 finish_video", "impression 301 RewardVideo", "event 301 finish_video" }, Sent());
+		Assert.Equal(new[] { "impression 301 RewardVideo", "event 301 finish_video" }, Sent());
 		Assert.Equal(40, DelegateController.Instance.videoReward);
 		Do("VideoScreen.OnBannerClick");
 		Assert.Equal("https://offers.example/click/301/" + SystemInfo.deviceUniqueIdentifier + "?gaid=" + SystemInfo.deviceUniqueIdentifier + "&playVideo=0", Engine.openedUrls[0]);
@@ -145,12 +150,12 @@ public class OfferWallTests
 	public void OfferVideoRedirectsAtTheEndAndAVideoErrorCloses()
 	{
 		Start(Played());
-		OffersResponse.Offer offer = new OffersResponse.Offer { offer_id = "7", offer_url = "https://offers.example/7", video_url = "https://offers.example/7.mp4", CPV_auto_redirect = 1 };
+		OffersResponse.Offer offer = new OffersResponse.Offer { offer_id = "7", offer_url = "https://offers.example/7?src=ow", video_url = "https://offers.example/7.mp4", CPV_auto_redirect = 1 };
 		Bundle bundle = new Bundle(Constants.OFFER_BUNDLE_KEY, offer);
 		bundle.addKey(Constants.VIDEO_TYPE_BUNDLE_KEY, (int)SDKType.OfferWall);
 		ScreenController.Instance.ShowScreen(ScreenController.VIDEO_SCREEN, bundle);
 		Do("wait 3.2");
-		Assert.StartsWith("https://offers.example/7?gaid=", Engine.openedUrls[0]);
+		Assert.StartsWith("https://offers.example/7?src=ow&gaid=", Engine.openedUrls[0]);
 		Assert.True(Shown("EarnCoinzView"));
 		Assert.False(Shown("VideoScreen"));
 		offer.video_url = "";

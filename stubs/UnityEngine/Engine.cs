@@ -117,6 +117,11 @@ namespace UnityEngine
 			return c;
 		}
 
+		internal static void StopAll(MonoBehaviour owner)
+		{
+			coroutines.RemoveAll(c => c.owner == owner);
+		}
+
 		static void Step(Coroutine c)
 		{
 			bool more = false;

@@ -127,6 +127,11 @@ namespace UnityEngine
 			return Engine.Start(this, routine);
 		}
 
+		public void StopAllCoroutines()
+		{
+			Engine.StopAll(this);
+		}
+
 		public static void print(object message)
 		{
 			Debug.Log(message);
