@@ -440,8 +440,6 @@ public class Ui_manager : MonoBehaviour {
 					   case 3: AppMetrica.Instance.ReportEvent("get_skrill"); break;
 			   }
 		   }
-		   else
-		   GetComponent<ShowToast>().showToastOnUiThread("Choose card");	   
 	   }
 
 	   public void ShowOfferCongr(string clicks)
