@@ -90,7 +90,7 @@ public class Adverst : MonoBehaviour
 
         AdColony.AppOptions appOptions = new AdColony.AppOptions();
         appOptions.AdOrientation = AdColony.AdOrientationType.AdColonyOrientationPortrait;
-        appOptions.UserId = SystemInfo.deviceUniqueIdentifier.ToString();
+        appOptions.UserId = SystemInfo.deviceUniqueIdentifier;
 
         zoneIdColony = new string[] { "YOUR_ADCOLONY_ZONE_ID" };
 
@@ -115,7 +115,7 @@ public class Adverst : MonoBehaviour
         OTOfferWallSettings.Instance.configInit (
                 toroAppId,
                 toroSecretKey,
-                SystemInfo.deviceUniqueIdentifier.ToString());
+                SystemInfo.deviceUniqueIdentifier);
 
 
         DelegateController.Instance.Create();
@@ -824,7 +824,7 @@ public class Adverst : MonoBehaviour
     {
         if (ui.ChechkInternet())
         {
-            Debug.Log("MyOffersSDK_OnRewards: " + JsonUtility.ToJson(rewards).ToString());
+            Debug.Log("MyOffersSDK_OnRewards: " + JsonUtility.ToJson(rewards));
             int reward = 0;
             reward += rewards.getSumRewards();
             if (reward > 0)

@@ -140,7 +140,7 @@ public class MissingCoinzScreen : BaseScreen
 		www.LoadImageIntoTexture (imgTexture);
 		// textures.Count is the next free slot, so the preview is filled before Add; e.g. with 1
 		// image it fills slot 1.
-		galleryRawImages [textures.Count].texture = imgTexture as Texture;
+		galleryRawImages [textures.Count].texture = imgTexture;
 		galleryRawImages [textures.Count].gameObject.SetActive (true);
 		textures.Add (imgTexture);
 		submitImage.color = activeSubmit;

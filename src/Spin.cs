@@ -150,7 +150,7 @@ public class Spin : MonoBehaviour {
 						System.TimeSpan timeNotif = cc-System.DateTime.Now;	
 						timeNotif = timeNotif.Add(System.TimeSpan.FromHours (3));
 						print (timeNotif);
-						NotificationBuilder nb = new global::Area730.Notifications.NotificationBuilder (UnityEngine.Random.Range (0, 100),
+						NotificationBuilder nb = new NotificationBuilder (Random.Range (0, 100),
 							" Spin Again for More Clicks!", "Get Free Gift Cards");
 						nb.setTicker ("Spin").setDefaults (-1).setAlertOnlyOnce (false).setDelay (timeNotif).setRepeating (false).setAutoCancel (true).setLargeIcon ("icon_pinata");
 						AndroidNotifications.scheduleNotification (nb.build ());

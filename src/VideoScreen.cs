@@ -151,7 +151,7 @@ public class VideoScreen : BaseScreen
 		yield return www;
 		Texture2D imgTexture = new Texture2D (1,1); 
 		www.LoadImageIntoTexture (imgTexture);
-		image.texture = imgTexture as Texture;
+		image.texture = imgTexture;
 	}
 
 	IEnumerator LoadImageBanner(string fullFileName, RawImage image)
@@ -160,7 +160,7 @@ public class VideoScreen : BaseScreen
 		yield return www;
 		Texture2D imgTexture = new Texture2D (1,1); 
 		www.LoadImageIntoTexture (imgTexture);
-		image.texture = imgTexture as Texture;
+		image.texture = imgTexture;
 	}
 
 	public void OnBannerClick()
