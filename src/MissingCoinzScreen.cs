@@ -108,7 +108,6 @@ public class MissingCoinzScreen : BaseScreen
 		AndroidJavaClass UnityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = UnityClass.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaClass Jclass = new AndroidJavaClass("com.pickergallerybridge.PickerGalleryActivity");
-		AndroidJavaProxy listenerImage =  new AndroidJavaProxy("com.pickergallerybridge.ImageUrlListener");
 		// The listener passed here is the ImageUrlListener instance; its onResult writes the
 		// static path and flag.
 		Jclass.CallStatic("GetImageFromGallery", currentActivity,imageLisenter,"1204");	

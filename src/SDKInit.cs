@@ -108,7 +108,6 @@ public class SDKInit : MonoBehaviour {
 	/// Always returns "android" for every request using it.
 	/// </summary>
 	public static string GetDeviceGeneration(){
-		string deviceGeneration = "android";
-		return deviceGeneration;
+		return "android";
 	}
 }

@@ -92,7 +92,7 @@ public class VideoScreen : BaseScreen
 			// failure.
 			double amount = 0;
 			if (offer.amount != null) {
-				bool isParseSuc =	double.TryParse (offer.amount,out amount);
+				double.TryParse (offer.amount,out amount);
 			}
 			DelegateController.Instance.OnVideoRewarded (amount);
 		}
