@@ -25,7 +25,7 @@ public class Spin : MonoBehaviour {
 		}
 		else{
 			print ("LIFES"+ GetComponent<Main> ().save.hearts);
-			System.TimeSpan a = new System.TimeSpan ();
+			System.TimeSpan elapsed = new System.TimeSpan ();
 			print(GetComponent<Main> ().save.lastTimeInSpin);
 
 			if (GetComponent<Main> ().save.lastTimeInSpin == null) {
@@ -36,10 +36,10 @@ public class Spin : MonoBehaviour {
 			// Iterates over a copy so Dequeue does not break the loop. Dequeue drops the head, so
 			// each heart matches its entry only while timestamps stay oldest first.
 			foreach (System.DateTime item in GetComponent<Main> ().save.lastTimeInSpin.ToArray()) {
-				a=currTime-item;
+				elapsed=currTime-item;
 				print (item);
-				print ("SP="+ a.TotalHours);
-				if (a.TotalHours > 3) {
+				print ("SP="+ elapsed.TotalHours);
+				if (elapsed.TotalHours > 3) {
 
 					GetComponent<Main> ().save.hearts++;
 					GetComponent<Main> ().save.lastTimeInSpin.Dequeue ();
@@ -132,22 +132,22 @@ public class Spin : MonoBehaviour {
 						// count.
 						hearts [GetComponent<Main> ().save.hearts--].GetComponent<Image> ().sprite = Resources.Load ("sprites/ui/events/like", typeof(Sprite)) as Sprite;
 				 
-						System.DateTime cc = System.DateTime.Now;
+						System.DateTime spinTime = System.DateTime.Now;
 						// On the last heart, three hours are added per queued entry, minus the
-						// elapsed span. With one entry and one hour elapsed, cc is now + 2h, so
-						// the Area730 notice fires in 5h.
+						// elapsed span. With one entry and one hour elapsed, spinTime is now + 2h,
+						// so the Area730 notice fires in 5h.
 						if (GetComponent<Main> ().save.hearts < 1) {
 							foreach (System.DateTime item in GetComponent<Main> ().save.lastTimeInSpin) {
-								cc = cc.AddHours (3);
+								spinTime = spinTime.AddHours (3);
 							}
-							cc = cc.Subtract(spanGl);
+							spinTime = spinTime.Subtract(spanGl);
 						}
-						print (cc);
+						print (spinTime);
 
 
-						GetComponent<Main> ().save.lastTimeInSpin.Enqueue (cc);
+						GetComponent<Main> ().save.lastTimeInSpin.Enqueue (spinTime);
 
-						System.TimeSpan timeNotif = cc-System.DateTime.Now;	
+						System.TimeSpan timeNotif = spinTime-System.DateTime.Now;	
 						timeNotif = timeNotif.Add(System.TimeSpan.FromHours (3));
 						print (timeNotif);
 						NotificationBuilder nb = new NotificationBuilder (Random.Range (0, 100),

@@ -119,7 +119,7 @@ public class VideoScreen : BaseScreen
 			ScreenController.Instance.HideCurrentScreen ();
 		} else if(sdkType == SDKType.OfferWall) {
 			Bundle bundle = new Bundle (Constants.ENABLE_UPDATE_EARN_COINZ, false);
-			ScreenController.Instance.ShowScreen ("EarnCoinzView", bundle);
+			ScreenController.Instance.ShowScreen (ScreenController.EARN_COINZ_VIEW, bundle);
 		}
 	}
 
@@ -130,7 +130,7 @@ public class VideoScreen : BaseScreen
 			ScreenController.Instance.HideCurrentScreen ();
 		} else if(sdkType == SDKType.OfferWall) {
 			Bundle bundle = new Bundle (Constants.ENABLE_UPDATE_EARN_COINZ, false);
-			ScreenController.Instance.ShowScreen ("EarnCoinzView", bundle);
+			ScreenController.Instance.ShowScreen (ScreenController.EARN_COINZ_VIEW, bundle);
 		}
 
 
