@@ -428,8 +428,6 @@ public class Ui_manager : MonoBehaviour {
 			   return;
 		   }
 
-		   if (GetComponent<Main>().save.checkCard >= 0)
-		   {
 			   // Card indices 0 to 3 map to their own analytics events. Any other index sends no
 			   // event.
 			   switch(GetComponent<Main>().save.checkCard)
@@ -439,7 +437,6 @@ public class Ui_manager : MonoBehaviour {
 					   case 2: AppMetrica.Instance.ReportEvent("get_paypal"); break;
 					   case 3: AppMetrica.Instance.ReportEvent("get_skrill"); break;
 			   }
-		   }
 	   }
 
 	   public void ShowOfferCongr(string clicks)
